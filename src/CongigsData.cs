@@ -1,0 +1,19 @@
+using UnityEngine;
+using JsonConfigs;
+using Newtonsoft.Json;
+
+public class CongigsData : MonoBehaviour
+{
+
+    void Start()
+    {
+        // Resources.Load returns null for a missing asset, so ToString throws here.
+        var _txt = Resources.Load(ResPath.tuoluobasePath).ToString();
+        Debug.Log("tuoluobase===" + _txt);
+        var l = JsonConvert.DeserializeObject<DataJsonRoot>(_txt);
+        foreach (var item in l.TuoLuoBase)
+        {
+            Debug.Log(item.ID+"   +    "+item);
+        }
+    }
+}
