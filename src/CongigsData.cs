@@ -1,5 +1,5 @@
 using UnityEngine;
-using JsonConfigs;
+using static JsonConfigs;
 using Newtonsoft.Json;
 
 public class CongigsData : MonoBehaviour

@@ -278,7 +278,7 @@ public class DataManager {
     {
         if (level > 1000)
         {
-            return DataManager.cfg_bossdata[level].Blood * Mathf.Pow(1.05f, level - 1000);
+            return DataManager.cfg_bossdata[1000].Blood * Mathf.Pow(1.05f, level - 1000);
         }
         else
         {

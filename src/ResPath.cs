@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.UI;
 using FairyGUI;
 
 public class ResPath {

@@ -1,0 +1,7 @@
+public enum GuidePos
+{
+    Up,
+    Down,
+    Left,
+    Right,
+}

@@ -1,0 +1,11 @@
+public enum UIPanelType
+{
+    MainUI,
+    SetUI,
+    ShopUI,
+    AutoUI,
+    RankUI,
+    OfflineUI,
+    MainBoxUI,
+    UpgradeUI,
+}
