@@ -20,7 +20,8 @@ static class Program
         {
             var args = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (args.Length == 0) continue;
-            Vector2? from = args.Length > 1 ? Target(args[1]) : null, to = args.Length > 2 ? Target(args[2]) : null;
+            bool touch = args[0] == "click" || args[0] == "drag";
+            Vector2? from = touch && args.Length > 1 ? Target(args[1]) : null, to = touch && args.Length > 2 ? Target(args[2]) : null;
             if (args[0] == "wait" && args.Length > 1) Player.Run(float.Parse(args[1], CultureInfo.InvariantCulture));
             else if (args[0] == "click" && from != null) Drag(from.Value, from.Value, 0);
             else if (args[0] == "drag" && from != null && to != null) Drag(from.Value, to.Value, 5);
@@ -30,7 +31,7 @@ static class Program
                 Player.Step();
             }
             else if (args[0] == "screen") PrintScreen();
-            else if (args[0] != "click" && args[0] != "drag") Console.WriteLine("unknown command: " + line);
+            else if (!touch) Console.WriteLine("unknown command: " + line);
         }
         Player.Quit();
     }
