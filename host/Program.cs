@@ -89,6 +89,8 @@ static class Program
             else if (!string.IsNullOrEmpty(obj.text)) line += " text=" + obj.text;
             if (!string.IsNullOrEmpty(obj.icon)) line += " icon=" + obj.icon;
             if (obj is GProgressBar bar) line += $" value={bar.value:0.#}";
+            if (obj is GComponent com) foreach (var c in com.controllers) line += $" {c.name}={c.selectedIndex}";
+            if (!obj.enabled) line += " disabled";
             Console.WriteLine(line);
         }
         var camera = Camera.main;

@@ -13,6 +13,7 @@ public abstract class BasePanel : Window
     public BasePanel(string packageName, UIPanelType uiPanelType, UIManager uiManager)
     {
         UIPackage.AddPackage("UI/" + packageName);
+        name = packageName;
         this.packageName = packageName;
         this.uiPanelType = uiPanelType;
         _uiManager = uiManager;

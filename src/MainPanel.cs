@@ -427,8 +427,9 @@ public class MainPanel : BasePanel
                 if (state == 1 && gold >= DataManager.OnGetTuoLuoBuyGold(value))
                 {
                     isHaveMoney = true;
-                    OnGetGold(-DataManager.OnGetTuoLuoBuyGold(value));
+                    BigInteger price = DataManager.OnGetTuoLuoBuyGold(value);
                     DataManager.OnUpdateTuoLuoBuyNumber(value);
+                    OnGetGold(-price);
                 }
                 else if (state == 0)
                 {

@@ -6,7 +6,7 @@ namespace FairyGUI
     public class GComponent : GObject
     {
         readonly List<GObject> _children = new List<GObject>();
-        internal readonly List<Controller> controllers = new List<Controller>();
+        public readonly List<Controller> controllers = new List<Controller>();
         internal readonly List<Transition> transitions = new List<Transition>();
         // An opaque component takes the touches that land on it (e.g. a panel mask).
         public bool opaque;
