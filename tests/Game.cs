@@ -25,3 +25,10 @@ static class Game
         return (screen, log.Result, JObject.Parse(File.ReadAllText(Path.Combine(dir, "PlayerPrefs.json"))));
     }
 }
+
+static class ScreenText
+{
+    /// <summary>The last line printed for the object whose path ends with the given one.</summary>
+    public static string Line(this string screen, string path) =>
+        System.Array.FindLast(screen.Split('\n'), l => l.StartsWith(path + " (") || l.Contains("/" + path + " (")) ?? "";
+}

@@ -14,10 +14,10 @@ public class RuleTests
         Assert.Equal("1.5m", MathChange.OnChangeGlodNumber("1500000"));
         Assert.Equal("2.0b", MathChange.OnChangeGlodNumber("2000000001"));
         Assert.Equal("3.0t", MathChange.OnChangeGlodNumber("3000000000001"));
-        Assert.Equal("1.0aa", MathChange.OnChangeGlodNumber("1" + new string('0', 15) + "1"));
-        Assert.Equal("1.0ab", MathChange.OnChangeGlodNumber("1" + new string('0', 18) + "1"));
-        Assert.Equal("1.0ac", MathChange.OnChangeGlodNumber("1" + new string('0', 21) + "1"));
-        Assert.Equal("1.0ad", MathChange.OnChangeGlodNumber("1" + new string('0', 24) + "1"));
+        Assert.Equal("1.0aa", MathChange.OnChangeGlodNumber("1" + new string('0', 14) + "1"));
+        Assert.Equal("1.0ab", MathChange.OnChangeGlodNumber("1" + new string('0', 17) + "1"));
+        Assert.Equal("1.0ac", MathChange.OnChangeGlodNumber("1" + new string('0', 20) + "1"));
+        Assert.Equal("1.0ad", MathChange.OnChangeGlodNumber("1" + new string('0', 23) + "1"));
         Assert.Equal("1.2ae", MathChange.OnChangeGlodNumber("12" + new string('0', 26)));
         Assert.Equal("999.9ae", MathChange.OnChangeGlodNumber("1" + new string('0', 31)));
         Assert.Equal("-5000", MathChange.OnChangeGlodNumber("-5000"));
