@@ -218,4 +218,27 @@ public class JobTests
         Assert.Contains("tuoluobase===", log);
         Assert.Contains("1021   +", log);
     }
+
+    [Fact]
+    public void DragOutcomesMoveSwapAndStopAtTheTopLevel()
+    {
+        var g = Game.Play("wait 1; drag Data_TL_1 Data_TL_0; drag Data_TL_3 Data_TL_2; drag Data_TL_0 Data_TL_5; wait 1; screen",
+            "{\"Data_TL_0\":\"2#0\",\"Data_TL_1\":\"3#0\",\"Data_TL_2\":\"21#0\",\"Data_TL_3\":\"21#0\"}");
+        string[] levels = { "0", "2", "21", "21", "0", "3" };
+        for (int i = 0; i < levels.Length; i++) Assert.Contains($"title={levels[i]} ", g.Screen.Line("Data_TL_" + i));
+        Assert.Equal("3#0", (string)g.Save["Data_TL_5"]);
+        Assert.Equal(1, (int)g.Save["Data_Tl_Merge_Max"]);
+    }
+
+    [Fact]
+    public void PopupsOpenAboveOneMaskEachAndCloseWithIt()
+    {
+        var g = Game.Play("wait 1; click btn_auto; wait 0.5; click btn_diamond; wait 0.5; screen; click btn_close; wait 0.5; screen");
+        var screens = g.Screen.Split("MainUI (0,0");
+        Assert.Single(screens[1].Split('\n'), l => l.StartsWith("MaskPanel ("));
+        Assert.Contains("\nShopUI/Main (", screens[1]);
+        Assert.DoesNotContain("AutoUI", screens[1]);
+        Assert.DoesNotContain("MaskPanel", screens[2]);
+        Assert.DoesNotContain("ShopUI", screens[2]);
+    }
 }

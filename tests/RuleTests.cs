@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class RuleTests
@@ -73,5 +74,37 @@ public class RuleTests
         Assert.False(Messenger.eventTable.ContainsKey("rule_test"));
         Messenger.Broadcast("rule_test");
         Assert.Equal(12, calls);
+    }
+
+    [Fact]
+    public void AdsManagerShowsEveryAdAndReportsRewardsAndEvents()
+    {
+        var log = new System.IO.StringWriter();
+        Console.SetError(log);
+        PlayerPrefs.SetString(DataEvents.Data_today_task_ads, "0#0");
+        int rewards = 0;
+        Messenger.AddListener("ads_rule", () => rewards++);
+        var ads = new GameObject().AddComponent<AdsManager>();
+        ads.GameShowReward("ads_rule");
+        ads.UI_ShowIntersitial();
+        ads.UI_ShowFullscreenVideo();
+        ads.UI_ShowBanner();
+        ads.UI_HideBanner();
+        ads.UI_SendTestEvent();
+        ads.Game_SendTestEvent("win", "5");
+        Assert.Equal(1, rewards);
+        Assert.Equal("0#1", PlayerPrefs.GetString(DataEvents.Data_today_task_ads));
+        foreach (var shown in new[] { "splash", "interstitial", "full-screen video", "banner True", "hide banner", "Analytics: test_event", "Analytics: win 5" })
+            Assert.Contains(shown, log.ToString());
+    }
+
+    [Fact]
+    public void MessengerHelperClearsTheListenersWhenDisabled()
+    {
+        var helper = new GameObject().AddComponent<MessengerHelper>();
+        Messenger.AddListener("cleanup_rule", () => { });
+        UnityEngine.Object.Destroy(helper.gameObject);
+        Player.Step();
+        Assert.Empty(Messenger.eventTable);
     }
 }
