@@ -117,6 +117,7 @@ public class JobTests
         Assert.DoesNotContain("disabled", screens[1].Line("btn_speed"));
         Assert.Contains("title=2", screens[2].Line("Data_TL_0"));
         Assert.Matches("title=5[0-9]s", screens[2].Line("btn_auto"));
+        Assert.Contains("scene tuoluo", screens[2]);
         Assert.Contains("title=0", screens[2].Line("MainUI/Main/btn_diamond"));
         Assert.Contains("disabled", screens[3].Line("btn_speed"));
     }
@@ -129,6 +130,7 @@ public class JobTests
         Assert.Contains("selected", g.Screen.Line("btn_audio"));
         Assert.Contains("AudioSource pause bgm", g.Log);
         Assert.Contains("Clipboard: 12345678", g.Log);
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(g.Log, "UI sound: Button").Count);
         Assert.Contains("text=复制成功", g.Screen.Line("title"));
         Assert.Equal(0, (int)g.Save["Data_vitate_state"]);
         var again = Game.Play($"wait 1; {Fling}; wait 2; screen", dir: dir);
