@@ -1,5 +1,4 @@
 using FairyGUI;
-using UnityEngine;
 
 /// <summary>
 /// 面板基类: a window built from the "Main" component of its package. Popups open above a mask.
@@ -8,14 +7,12 @@ public abstract class BasePanel : Window
 {
     protected UIManager _uiManager;
     protected string packageName;
-    protected UIPanelType uiPanelType;
 
     public BasePanel(string packageName, UIPanelType uiPanelType, UIManager uiManager)
     {
         UIPackage.AddPackage("UI/" + packageName);
         name = packageName;
         this.packageName = packageName;
-        this.uiPanelType = uiPanelType;
         _uiManager = uiManager;
     }
 

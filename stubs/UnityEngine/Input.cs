@@ -13,7 +13,6 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; }
         public static bool GetMouseButtonDown(int button) => held && !wasHeld;
         public static bool GetMouseButtonUp(int button) => !held && wasHeld;
-        public static bool GetMouseButton(int button) => held;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
 
         public static void SetPointer(Vector3 screenPosition, bool down)

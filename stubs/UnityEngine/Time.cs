@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public static float deltaTime => 0.02f;
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
     }
 
     public static class Screen
