@@ -142,7 +142,7 @@ public class JobTests
     [Fact]
     public void TasksShowProgressAndPayTheirClaims()
     {
-        var g = Game.Play("wait 1; click btn_shop; click btn_gold_free; click btn_gold_free; click btn_gold_free; click btn_gold_free; click btn_gold_free; click btn_close; click btn_rank; wait 0.6; screen; click list_rank/1/btn_get; click list_rank/0/btn_get; wait 0.2; screen",
+        var g = Game.Play("wait 1; click btn_shop; click btn_gold_free; click btn_gold_free; click btn_gold_free; click btn_gold_free; click btn_gold_free; click btn_close; click btn_rank; wait 0.6; screen; click list_rank/1/btn_get; click list_rank/0/btn_get; click list_rank/2/btn_get; wait 0.2; screen",
             "{\"Data_today_task_hc\":\"0#3\",\"Data_today_level_5\":\"1#1\"}");
         var before = g.Screen.Split("MainUI (0,0")[1];
         Assert.Contains("text=(5/5)", before.Line("list_rank/1/txt_bar"));
@@ -150,7 +150,8 @@ public class JobTests
         Assert.Contains("text=(3/5)", before.Line("list_rank/0/txt_bar"));
         Assert.Contains("disabled", before.Line("list_rank/0/btn_get"));
         Assert.Contains("text=5", before.Line("list_rank/2/txt_level"));
-        Assert.Contains("title=5", g.Screen.Line("RankUI/Main/btn_diamond"));
+        Assert.Contains("title=15", g.Screen.Line("RankUI/Main/btn_diamond"));
+        Assert.Equal("2#1", (string)g.Save["Data_today_level_5"]);
         Assert.Equal("2#5", (string)g.Save["Data_today_task_ads"]);
         var nextDay = Game.Play("wait 1", "{\"Data_login_time0\":\"0\",\"Data_today_task_hc\":\"2#5\"}");
         Assert.Equal("0#0", (string)nextDay.Save["Data_today_task_hc"]);
