@@ -215,11 +215,12 @@ public class AdsManager : MonoBehaviour
     private void OnRewardedVideoComplete(bool success)
     {
         Debug.Log("[激励]广告完成，领取奖励结果: " + success);
+        if (!success) return;
       
         // Each completed video counts toward the daily ad task, kept as "state#count".
         string[] task_splits = PlayerPrefs.GetString(DataEvents.Data_today_task_ads).Split('#');
         PlayerPrefs.SetString(DataEvents.Data_today_task_ads, task_splits[0] + "#" + (int.Parse(task_splits[1]) + 1));
-        // The event is broadcast whatever the success value, and listeners receive no result flag.
+        // Only a completed video broadcasts the event, and listeners receive no result flag.
         Messenger.Broadcast(event_reward);
 
     }

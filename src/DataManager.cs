@@ -323,7 +323,7 @@ public class DataManager {
         }
 
         string data3 = Resources.Load(ResPath.bossdataPath).ToString();
-        if (data2 != null)
+        if (data3 != null)
         {
             DataJsonRoot jsondata = JsonConvert.DeserializeObject<DataJsonRoot>(data3);
             foreach (BossBase item in jsondata.BossBase)

@@ -27,7 +27,7 @@ public class GameManager : MonoBehaviour
     void Awake()
     {
         // The first instance persists across scenes. Destroy takes effect at the end of the frame,
-        // so the rest of Awake still runs on a duplicate.
+        // so a duplicate returns straight after it.
         if (_instance == null)
         {
             _instance = this;
@@ -41,6 +41,7 @@ public class GameManager : MonoBehaviour
         {
 
             Destroy(gameObject);
+            return;
         }
 
         //加载初始界面包

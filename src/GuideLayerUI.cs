@@ -24,14 +24,18 @@ public class GuideLayerUI : GComponent
         gcom_guide.visible = ishave;
         gcom_guide.position = btn.position;
         guide_btn = btn;
-        // Clicking the real button stores 1 under the key Data and disposes this overlay.
-        btn.onClick.Add(()=> 
+        // Clicking the real button stores 1 under the key Data, removes this handler and disposes
+        // this overlay.
+        EventCallback1 onGuideClick = null;
+        onGuideClick = (context)=> 
         {
             Debug.Log("btn name = " + guide_btn.name + "    DataName = " + Data);
             PlayerPrefs.SetInt(Data, 1);
             MainPanel.Instace.GuideBaseLayer();
+            btn.onClick.Remove(onGuideClick);
             Dispose();
-        });
+        };
+        btn.onClick.Add(onGuideClick);
         // After 0.7 s, the hand for the chosen direction appears and bobs 50 px back and forth
         // forever, since SetRepeat(-1, true) yoyos.
         GTween.DelayedCall(0.7f).OnComplete(() =>

@@ -31,7 +31,7 @@ public class MainMergeItem : GButton
 
         // The state is kept in PlayerPrefs under the item name as "title#flag", with 1 marking
         // fire as active.
-        PlayerPrefs.SetString(this.name,this.title+"#1");
+        PlayerPrefs.SetString(this.name,this.title+(_isfire ? "#1" : "#0"));
         GetChild("fire").visible = _isfire;
       
         // Fire lasts JUMP_MONEY_TIME seconds from this call.

@@ -657,7 +657,7 @@ public class MainPanel : BasePanel
 
                     gbtn.icon = ResAddress.TL_icon + sbtn_level;
                     gbtn.title = sbtn_level;
-                    PlayerPrefs.SetString(sbtn_name, sbtn_level + "#" + sbtn_fire);
+                    PlayerPrefs.SetString(gbtn_name, sbtn_level + "#" + sbtn_fire);
                 }
                 else if (merge_state == TuoLuoState.FIRE)
                 {
@@ -820,7 +820,7 @@ public class MainPanel : BasePanel
                 sbtn.icon = ResAddress.TL_icon + gbtn_level;
                 sbtn.title = gbtn_level;
                 sbtn.GetChild("icon").alpha = 1f;
-                PlayerPrefs.SetString(gbtn_name, gbtn_level + "#" + gbtn_fire);
+                PlayerPrefs.SetString(sbtn_name, gbtn_level + "#" + gbtn_fire);
             }
         });
     }

@@ -82,7 +82,7 @@ public static class TimeManger {
             totalMinute=5*60;
         }
         if(totalMinute>(4)*60&&totalMinute<=5*60){
-            totalMoney+=syMoney*(int)((totalMinute-4*60)*60*0.00f);
+            totalMoney+=syMoney*(int)((totalMinute-4*60)*60*0.010f);
             totalMinute=4*60;
         }
         if(totalMinute>3*60&&totalMinute<=4*60){

@@ -196,6 +196,8 @@ public class JobTests
         var auto = Game.Play("wait 1; screen; click btn_auto", "{\"Data_Tl_Merge_Max\":5,\"Data_guide_buy1\":1,\"Data_guide_merge1\":1,\"Data_guide_darg1\":1}");
         Assert.NotEqual("", auto.Screen.Line("Main/right_hand"));
         Assert.Equal(1, (int)auto.Save["Data_guide_auto1"]);
+        var twice = Game.Play("wait 1; click btn_buy; wait 0.5; click btn_buy; wait 0.5");
+        Assert.False(twice.Save.ContainsKey("Data_guide_darg1"));
     }
 
     [Fact]
@@ -231,6 +233,9 @@ public class JobTests
         for (int i = 0; i < levels.Length; i++) Assert.Contains($"title={levels[i]} ", g.Screen.Line("Data_TL_" + i));
         Assert.Equal("3#0", (string)g.Save["Data_TL_5"]);
         Assert.Equal(1, (int)g.Save["Data_Tl_Merge_Max"]);
+        var burning = Game.Play($"wait 1; {Fling}; wait 1; drag Data_TL_1 Data_TL_0; wait 0.5", "{\"Data_TL_0\":\"2#0\",\"Data_TL_1\":\"3#0\"}");
+        Assert.Equal("3#0", (string)burning.Save["Data_TL_0"]);
+        Assert.Equal("2#0", (string)burning.Save["Data_TL_1"]);
     }
 
     [Fact]

@@ -29,7 +29,7 @@ public class RuleTests
     {
         Assert.Equal(720, TimeManger.OnChangeMoney(60 * 60, 1));
         Assert.Equal(900, TimeManger.OnChangeMoney(90 * 60, 1));
-        Assert.Equal(TimeManger.OnChangeMoney(4 * 3600, 3), TimeManger.OnChangeMoney(5 * 3600, 3));
+        Assert.Equal(TimeManger.OnChangeMoney(4 * 3600, 3) + 3 * 36, TimeManger.OnChangeMoney(5 * 3600, 3));
         Assert.Equal(TimeManger.OnChangeMoney(24 * 3600, 2), TimeManger.OnChangeMoney(30 * 3600, 2));
         Assert.Equal(0, TimeManger.OnChangeMoney(59, 10));
     }
@@ -86,6 +86,9 @@ public class RuleTests
         Messenger.AddListener("ads_rule", () => rewards++);
         var ads = new GameObject().AddComponent<AdsManager>();
         ads.GameShowReward("ads_rule");
+        Fancy.Mob.FancyMob.RewardedVideoWatched = false;
+        ads.GameShowReward("ads_rule");
+        Fancy.Mob.FancyMob.RewardedVideoWatched = true;
         ads.UI_ShowIntersitial();
         ads.UI_ShowFullscreenVideo();
         ads.UI_ShowBanner();

@@ -23,6 +23,8 @@ namespace FairyGUI
 
         public void Add(EventCallback1 callback) => _handlers.Add(callback);
 
+        public void Remove(EventCallback1 callback) => _handlers.Remove(callback);
+
         public void Set(EventCallback1 callback)
         {
             _handlers.Clear();

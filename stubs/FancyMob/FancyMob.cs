@@ -1,4 +1,5 @@
-// Stand-in for the Fancy.Mob ad SDK: ads always available, showing one logs it, rewards succeed at once.
+// Stand-in for the Fancy.Mob ad SDK: ads always available, showing one logs it, rewarded videos are
+// watched to the end at once unless RewardedVideoWatched is set false.
 using System;
 using UnityEngine;
 
@@ -6,6 +7,7 @@ namespace Fancy.Mob
 {
     public static class FancyMob
     {
+        public static bool RewardedVideoWatched = true;
         public static void Init(Action callback) { Debug.Log("Ads: init"); callback?.Invoke(); }
         public static bool IsAdsServiceEnabled() => true;
         public static bool IsRewardedVdieoAdAvailable(int placement) => true;
@@ -16,7 +18,7 @@ namespace Fancy.Mob
         public static void ShowRewardedVideoAd(int placement, Action<bool> callback)
         {
             Debug.Log("Ads: show rewarded video " + placement);
-            callback?.Invoke(true);
+            callback?.Invoke(RewardedVideoWatched);
         }
         public static void ShowInterstitialAd() => Debug.Log("Ads: show interstitial");
         public static void ShowFullscreenVideoAd() => Debug.Log("Ads: show full-screen video");
