@@ -82,7 +82,7 @@ public class AudioSourceManager
         // Effects play only while the music plays, so muting also silences them.
         if (_gameManager.audioSource.isPlaying)
         {
-            audioSourceClip = new GameObject().AddComponent<AudioSource>(); ;
+            audioSourceClip = new GameObject().AddComponent<AudioSource>();
             audioSourceClip.volume = volume;
             audioSourceClip.clip = Resources.Load<AudioClip>(clipPath);
             audioSourceClip.Play();

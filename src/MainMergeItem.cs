@@ -36,7 +36,6 @@ public class MainMergeItem : GButton
       
         // Fire lasts JUMP_MONEY_TIME seconds from this call.
         jumpTime = DataManager.JUMP_MONEY_TIME;
-        string[] jumpdata = PlayerPrefs.GetString(this.name).Split('#');
     }
     protected override void OnUpdate()
     {

@@ -76,9 +76,6 @@ public class MainPanel : BasePanel
         UIObjectFactory.SetPackageItemExtension("ui://MainUI/main_merge", typeof(MainMergeItem));
 
         GameObject battleScene = Resources.Load<GameObject>("Prefabs/zhanpan");
-        GGraph graph = contentPane.GetChild("n17").asGraph;
-        Vector2 pos = GRoot.inst.LocalToGlobal(graph.position);
-        pos.y = Screen.height - pos.y;
 
         GameObject beatscene = GameObject.Instantiate(battleScene);
         beatscene.name = "BattleScene";
@@ -914,8 +911,8 @@ public class MainPanel : BasePanel
                     GButton sBotton = merger_list.GetChildAt(j).asButton;
                     if (gBotton.title == sBotton.title && gBotton.title != "0" && i != j)
                     {
-                        gObj = (GButton)gBotton;
-                        sObj = (GButton)sBotton;
+                        gObj = gBotton;
+                        sObj = sBotton;
                     }
                 }
             }

@@ -137,19 +137,19 @@ public class RankUI : BasePanel
 
     public void OnUpdataMoney(float _time)
     {
-        GTween.DelayedCall(_time).OnComplete(new GTweenCallback(() =>
+        GTween.DelayedCall(_time).OnComplete(() =>
         {
             contentPane.GetChild("btn_gold").asButton.title = MathChange.OnChangeGlodNumber(DataManager.OnChangeGold(0));
             contentPane.GetChild("btn_diamond").asButton.title = DataManager.OnChangeDiamond(0).ToString();
-        }));
+        });
     }
 
     private void OnTop()
     {
         contentPane.GetChild("top").visible = false;
-        GTween.DelayedCall(0.5f).OnComplete(new GTweenCallback(() =>
+        GTween.DelayedCall(0.5f).OnComplete(() =>
         {
             contentPane.GetChild("top").visible = true;
-        }));
+        });
     }
 }

@@ -120,11 +120,11 @@ public class ShopPanel : BasePanel
 
     public void OnUpdataMoney(float _time)
     {
-        GTween.DelayedCall(_time).OnComplete(new GTweenCallback(() =>
+        GTween.DelayedCall(_time).OnComplete(() =>
         {
             contentPane.GetChild("btn_gold").asButton.title = MathChange.OnChangeGlodNumber(DataManager.OnChangeGold(0));
             contentPane.GetChild("btn_diamond").asButton.title = DataManager.OnChangeDiamond(0).ToString();
-        }));
+        });
     }
 
     protected override void OnShown()
@@ -150,9 +150,9 @@ public class ShopPanel : BasePanel
     private void OnTop()
     {
         contentPane.GetChild("top").visible = false;
-        GTween.DelayedCall(0.5f).OnComplete(new GTweenCallback(() =>
+        GTween.DelayedCall(0.5f).OnComplete(() =>
         {
             contentPane.GetChild("top").visible = true;
-        }));
+        });
     }
 }

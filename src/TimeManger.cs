@@ -32,12 +32,11 @@ public static class TimeManger {
 
     public static BigInteger DateStringFromNow(string dt) {
         //1000 0000 1个0  秒
-        var test = dt;
         DateTime origin = TimeZone.CurrentTimeZone.ToLocalTime(
                           new DateTime(1970, 1, 1));
 
         // Seven zeros turn seconds into 100 ns ticks: "1700" becomes 17000000000 ticks, 1700 s.
-        long lTime = long.Parse(test + "0000000");
+        long lTime = long.Parse(dt + "0000000");
         TimeSpan toNow = new TimeSpan(lTime);
         DateTime targetDt = origin.Add(toNow);
         TimeSpan times = DateTime.Now - targetDt;
@@ -111,7 +110,7 @@ public static class TimeManger {
     public static string OnDaoJiShi(int seconds) {
         // Two clock reads leave the gap at most seconds, and the cast truncates, so 10 can show as
         // 9.
-        int temp = (int)(GetLiftTimes((int)seconds) - GetTimeStamp());
+        int temp = (int)(GetLiftTimes(seconds) - GetTimeStamp());
         // Zero or past deadlines give an empty string.
         if (temp > 0) {
             return " " + parseTimeSeconds(temp, 0);
