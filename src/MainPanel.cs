@@ -368,7 +368,7 @@ public class MainPanel : BasePanel
                 fire_num++;
             }
         }
-        return fire_num < 5;
+        return fire_num < DataManager.FIRE_NUMBER;
     }
 
     public int GetBuyinfo()
