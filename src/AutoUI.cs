@@ -6,7 +6,7 @@ using FairyGUI;
 /// </summary>
 public class AutoUI : BasePanel
 {
-    public AutoUI(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public AutoUI(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
 
     }

@@ -268,7 +268,7 @@ public class BossItem : MonoBehaviour
     public void OnUpdateBlood(Collision other)
     {
         int tuoluoId = other.gameObject.GetComponent<TuoLuoItem>().tuoluoId;
-        MainPanel.Instace.OnUpdataBossBlood(DataManager.cgf_tuoluobase[tuoluoId].Attack);
+        MainPanel.Instace.OnUpdataBossBlood(DataManager.cfg_tuoluobase[tuoluoId].Attack);
         //击败
         if (PlayerPrefs.GetFloat(DataEvents.Data_boss_blood) < 0)
         {

@@ -24,7 +24,7 @@ public class DataManager {
 
 
     //读取策划JSON数据
-    public static Dictionary<int, JsonConfigs.TuoLuoBase> cgf_tuoluobase = new Dictionary<int, JsonConfigs.TuoLuoBase>();
+    public static Dictionary<int, JsonConfigs.TuoLuoBase> cfg_tuoluobase = new Dictionary<int, JsonConfigs.TuoLuoBase>();
     public static Dictionary<int, TaskData> cfg_taskdata = new Dictionary<int, TaskData>();
     public static Dictionary<int, BossBase> cfg_bossdata = new Dictionary<int, BossBase>();
     public static Dictionary<int, GuideBase> cfg_guidedata = new Dictionary<int, GuideBase>();
@@ -165,7 +165,7 @@ public class DataManager {
             string[] str = PlayerPrefs.GetString(DataEvents.Data_TL_ + i).Split('#');
             if (int.Parse(str[0]) > 0)
             {
-                _income += cgf_tuoluobase[int.Parse(str[0]) + 1000].Income;
+                _income += cfg_tuoluobase[int.Parse(str[0]) + 1000].Income;
             }
         }
 
@@ -268,7 +268,7 @@ public class DataManager {
     public static int OnGetTuoLuoBuyGold(int tuoluoid)
     {
         int _number = (PlayerPrefs.GetInt(DataEvents.Data_buy_gold_ + tuoluoid));
-        return (int)(DataManager.cgf_tuoluobase[tuoluoid].Gold * Mathf.Pow(DataManager.cgf_tuoluobase[tuoluoid].BeiLv, _number));
+        return (int)(DataManager.cfg_tuoluobase[tuoluoid].Gold * Mathf.Pow(DataManager.cfg_tuoluobase[tuoluoid].BeiLv, _number));
     }
     /// <summary>
     /// 获得 Boss 总血量
@@ -308,7 +308,7 @@ public class DataManager {
             DataJsonRoot jsondata = JsonConvert.DeserializeObject<DataJsonRoot>(data);
             foreach (JsonConfigs.TuoLuoBase item in jsondata.TuoLuoBase)
             {
-                DataManager.cgf_tuoluobase.Add(item.ID, item);
+                DataManager.cfg_tuoluobase.Add(item.ID, item);
             }
         }
 

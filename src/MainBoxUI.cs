@@ -3,7 +3,7 @@ using FairyGUI;
 
 public class MainBoxUI : BasePanel
 {
-    public MainBoxUI(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public MainBoxUI(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
 
     }

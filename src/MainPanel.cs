@@ -62,8 +62,8 @@ public class MainPanel : BasePanel
     GImage guide_hand;
     GButton btn_guide1;
     GButton btn_guide2;
-    public MainPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName,
-        uiPanelTypeype, uiManager)
+    public MainPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName,
+        uiPanelType, uiManager)
     {
         Instace = this;
     }
@@ -719,7 +719,7 @@ public class MainPanel : BasePanel
                 GameObject.Destroy(wrapper.gameObject, 2);
 
                 int data_level = 1000 + int.Parse(gbtn_level);
-                int gold = DataManager.cgf_tuoluobase[data_level].Gold / 2;
+                int gold = DataManager.cfg_tuoluobase[data_level].Gold / 2;
                 OnGetGold(gold);
                 return;
             }

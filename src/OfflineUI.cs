@@ -9,7 +9,7 @@ public class OfflineUI : BasePanel
 {
     public static System.Numerics.BigInteger total_gold;
 
-    public OfflineUI(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public OfflineUI(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
     }
 

@@ -6,7 +6,7 @@ public class RankUI : BasePanel
 {
     private GList list_rank;//任务列表
 
-    public RankUI(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public RankUI(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
     }
 

@@ -13,7 +13,7 @@ public class ShopPanel : BasePanel
     private int ads_tuoluoId;//免费的额拖螺ID
 
 
-    public ShopPanel(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public ShopPanel(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
     }
 
@@ -61,7 +61,7 @@ public class ShopPanel : BasePanel
         Controller c_state = gcom.GetController("c_state");
 
         int tuoluoId = 1001 + index;
-        JsonConfigs.TuoLuoBase tuoLuoBase = DataManager.cgf_tuoluobase[tuoluoId];
+        JsonConfigs.TuoLuoBase tuoLuoBase = DataManager.cfg_tuoluobase[tuoluoId];
 
 
 

@@ -27,7 +27,7 @@ public class TuoLuoItem : MonoBehaviour
         tuowei.transform.localPosition = Vector3.zero;
 
         // The coin reward is five times Income. Income 4 gives 20 per collision.
-        gold = DataManager.cgf_tuoluobase[tuoluoId].Income * 5;
+        gold = DataManager.cfg_tuoluobase[tuoluoId].Income * 5;
 
         // A top lives at most JUMP_MONEY_TIME seconds.
         Destroy(gameObject, DataManager.JUMP_MONEY_TIME);

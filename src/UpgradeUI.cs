@@ -11,7 +11,7 @@ public class UpgradeUI : BasePanel
 
     private string at_tuoluo_level;
 
-    public UpgradeUI(string packageName, UIPanelType uiPanelTypeype, UIManager uiManager) : base(packageName, uiPanelTypeype, uiManager)
+    public UpgradeUI(string packageName, UIPanelType uiPanelType, UIManager uiManager) : base(packageName, uiPanelType, uiManager)
     {
     }
 
