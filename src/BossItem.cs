@@ -151,12 +151,12 @@ public class BossItem : MonoBehaviour
 
     void UptateSetXY()
     {
-        Vector3 a = Camera.main.WorldToScreenPoint(transform.position);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
         // Unity screen y runs bottom-up, while FairyGUI's runs top-down.
-        a.y = Screen.height - a.y;
-        Vector2 a2 = GRoot.inst.GlobalToLocal(a);
+        screenPos.y = Screen.height - screenPos.y;
+        Vector2 localPos = GRoot.inst.GlobalToLocal(screenPos);
         // Centres the bar horizontally and lifts it 150 px above the boss's screen point.
-        gcom_bar.position = a2 - new Vector2(gcom_bar.actualWidth / 2, gcom_bar.height / 2 + 150f);
+        gcom_bar.position = localPos - new Vector2(gcom_bar.actualWidth / 2, gcom_bar.height / 2 + 150f);
 
         //更新进度条值
         gcom_bar.asProgress.value = BarValue();
@@ -272,10 +272,10 @@ public class BossItem : MonoBehaviour
         //击败
         if (PlayerPrefs.GetFloat(DataEvents.Data_boss_blood) < 0)
         {
-            GameObject a = Instantiate(Resources.Load<GameObject>(ResPath.shengli));
-            a.transform.localPosition = Vector3.zero;
+            GameObject shengli = Instantiate(Resources.Load<GameObject>(ResPath.shengli));
+            shengli.transform.localPosition = Vector3.zero;
 
-            Destroy(a, 3);
+            Destroy(shengli, 3);
 
             Destroy(gameObject, 0.26f);
 

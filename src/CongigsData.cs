@@ -10,8 +10,8 @@ public class CongigsData : MonoBehaviour
         // Resources.Load returns null for a missing asset, so ToString throws here.
         var _txt = Resources.Load(ResPath.tuoluobasePath).ToString();
         Debug.Log("tuoluobase===" + _txt);
-        var l = JsonConvert.DeserializeObject<DataJsonRoot>(_txt);
-        foreach (var item in l.TuoLuoBase)
+        var jsondata = JsonConvert.DeserializeObject<DataJsonRoot>(_txt);
+        foreach (var item in jsondata.TuoLuoBase)
         {
             Debug.Log(item.ID+"   +    "+item);
         }

@@ -116,13 +116,13 @@ public class InputManager : MonoBehaviour
         if (boss_game == null)
         {
             //累积boss 的关卡
-            int boss_exgp = PlayerPrefs.GetInt(DataEvents.Data_boss_level);
+            int boss_level = PlayerPrefs.GetInt(DataEvents.Data_boss_level);
             // Levels above 1000 pick a random config row from 200 to 799, since the int Range
             // maximum is exclusive. Blood still uses the real level.
-            int boss_exgp_1 = boss_exgp <= 1000 ? boss_exgp : UnityEngine.Random.Range(200, 800);
-            string path = DataManager.cfg_bossdata[boss_exgp_1].Name;
+            int boss_id = boss_level <= 1000 ? boss_level : UnityEngine.Random.Range(200, 800);
+            string path = DataManager.cfg_bossdata[boss_id].Name;
             //设置boss 的总血量
-            PlayerPrefs.SetFloat(DataEvents.Data_boss_blood, DataManager.OnGetBossTotalBlood(boss_exgp));
+            PlayerPrefs.SetFloat(DataEvents.Data_boss_blood, DataManager.OnGetBossTotalBlood(boss_level));
             boss_game = GameObject.Instantiate(Resources.Load<GameObject>(ResPath.bossPath + path));
             boss_game.transform.localPosition = Vector3.zero;
             // This equals minus the random point. The boss later moves along -movement, which is
@@ -130,7 +130,7 @@ public class InputManager : MonoBehaviour
             Vector3 movement = Vector3.zero - new Vector3(UnityEngine.Random.Range(-10f, 10f), 0, UnityEngine.Random.Range(-10f, 10f));
             // The prefab name must end in a digit, which becomes the boss's drag_level.
             boss_game.AddComponent<BossItem>().drag_level = int.Parse(path.Substring(path.Length - 1));
-            boss_game.GetComponent<BossItem>().bossbase = DataManager.cfg_bossdata[boss_exgp_1];
+            boss_game.GetComponent<BossItem>().bossbase = DataManager.cfg_bossdata[boss_id];
             boss_game.AddComponent<Rigidbody>();
             boss_game.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
             boss_game.AddComponent<SphereCollider>();

@@ -46,10 +46,10 @@ public class TuoLuoItem : MonoBehaviour
 
 
 
-        Vector3 a = Camera.main.WorldToScreenPoint(transform.position);
-        a.y = Screen.height - a.y;
-        Vector2 a2 = GRoot.inst.GlobalToLocal(a);
-        gcom_bar.position = a2 - new Vector2(gcom_bar.actualWidth / 2, gcom_bar.height / 2 + 100f);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
+        screenPos.y = Screen.height - screenPos.y;
+        Vector2 localPos = GRoot.inst.GlobalToLocal(screenPos);
+        gcom_bar.position = localPos - new Vector2(gcom_bar.actualWidth / 2, gcom_bar.height / 2 + 100f);
 
             // The popup floats 200 px up over 1 s. Coins are credited only when the tween
             // completes.
