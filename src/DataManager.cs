@@ -177,10 +177,10 @@ public class DataManager {
     //检查是否离线
     public static bool IsCheckOpenOffline()
     {
-        System.Numerics.BigInteger _date = TimeManger.DateStringFromNow(PlayerPrefs.GetString(DataEvents.Data_player_offline_time));
-        if (_date > 0)
+        System.Numerics.BigInteger _gold = TimeManger.DateStringFromNow(PlayerPrefs.GetString(DataEvents.Data_player_offline_time));
+        if (_gold > 0)
         {
-            OfflineUI.total_gold = _date;
+            OfflineUI.total_gold = _gold;
             PlayerPrefs.SetString(DataEvents.Data_player_offline_time, TimeManger.OnAtGameTime().ToString());
             return true;
         }
@@ -226,9 +226,9 @@ public class DataManager {
     //更改 钻石 数据
     public static int OnChangeDiamond(int diamond)
     {
-        int _gold = PlayerPrefs.GetInt(DataEvents.Data_Totol_Diamond) + diamond;
-        PlayerPrefs.SetInt(DataEvents.Data_Totol_Diamond, _gold);
-        return _gold;
+        int _diamond = PlayerPrefs.GetInt(DataEvents.Data_Totol_Diamond) + diamond;
+        PlayerPrefs.SetInt(DataEvents.Data_Totol_Diamond, _diamond);
+        return _diamond;
     }
 
     //获得目前合成的最大值

@@ -43,26 +43,26 @@ public class GuideLayerUI : GComponent
             if (enumpos == GuidePos.Up)
             {
                 GetChild("up_hand").visible = true;
-                float time = GetChild("up_hand").position.y;
-                GetChild("up_hand").TweenMoveY(time+50, 0.5f).SetRepeat(-1, true);
+                float pos_y = GetChild("up_hand").position.y;
+                GetChild("up_hand").TweenMoveY(pos_y+50, 0.5f).SetRepeat(-1, true);
             }
             else if (enumpos == GuidePos.Down)
             {
                 GetChild("down_hand").visible = true;
-                float time = GetChild("down_hand").position.y;
-                GetChild("down_hand").TweenMoveY(time-50, 0.5f).SetRepeat(-1, true);
+                float pos_y = GetChild("down_hand").position.y;
+                GetChild("down_hand").TweenMoveY(pos_y-50, 0.5f).SetRepeat(-1, true);
             }
             else if (enumpos == GuidePos.Right)
             {
                 GetChild("right_hand").visible = true;
-                float time = GetChild("right_hand").position.x;
-                GetChild("right_hand").TweenMoveX(time+50, 0.5f).SetRepeat(-1, true);
+                float pos_x = GetChild("right_hand").position.x;
+                GetChild("right_hand").TweenMoveX(pos_x+50, 0.5f).SetRepeat(-1, true);
             }
             else if (enumpos == GuidePos.Left)
             {
                 GetChild("left_hand").visible = true;
-                float time = GetChild("left_hand").position.x;
-                GetChild("left_hand").TweenMoveX(time-50, 0.5f).SetRepeat(-1, true);
+                float pos_x = GetChild("left_hand").position.x;
+                GetChild("left_hand").TweenMoveX(pos_x-50, 0.5f).SetRepeat(-1, true);
             }
         });
     }

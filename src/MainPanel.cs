@@ -312,9 +312,9 @@ public class MainPanel : BasePanel
     void AddEffect(GButton btn, string effectPath)
     {
         GGraph graph = btn.GetChild("effect").asGraph;
-        GameObject baoxiang = GameObject.Instantiate(Resources.Load<GameObject>(effectPath));
-        baoxiang.transform.localPosition = Vector3.zero;
-        GoWrapper wrapper = new GoWrapper(baoxiang);
+        GameObject effect = GameObject.Instantiate(Resources.Load<GameObject>(effectPath));
+        effect.transform.localPosition = Vector3.zero;
+        GoWrapper wrapper = new GoWrapper(effect);
         wrapper.gameObject.transform.localScale = Vector3.one * 240;
         graph.SetNativeObject(wrapper);
     }
@@ -711,9 +711,9 @@ public class MainPanel : BasePanel
                 merge_state = TuoLuoState.DELETE;
                 Debug.Log("分解得到金币==" + gbtn_level);
                 GGraph graph = sbtn.GetChild("effect").asGraph;
-                GameObject baoxiang = GameObject.Instantiate(Resources.Load<GameObject>(ResPath.jinbihuishou));
-                baoxiang.transform.localPosition = Vector3.zero;
-                GoWrapper wrapper = new GoWrapper(baoxiang);
+                GameObject effect = GameObject.Instantiate(Resources.Load<GameObject>(ResPath.jinbihuishou));
+                effect.transform.localPosition = Vector3.zero;
+                GoWrapper wrapper = new GoWrapper(effect);
                 wrapper.gameObject.transform.localScale = Vector3.one * 60;
                 graph.SetNativeObject(wrapper);
                 GameObject.Destroy(wrapper.gameObject, 2);
@@ -784,8 +784,8 @@ public class MainPanel : BasePanel
                         merge_anim.visible = false;
                         OnUpdateMax(int.Parse(sbtn_level));
                         GGraph graph = sbtn.GetChild("effect").asGraph;
-                        GameObject baoxiang = GameObject.Instantiate(Resources.Load<GameObject>(ResPath.hecheng));
-                        GoWrapper wrapper = new GoWrapper(baoxiang);
+                        GameObject effect = GameObject.Instantiate(Resources.Load<GameObject>(ResPath.hecheng));
+                        GoWrapper wrapper = new GoWrapper(effect);
                         wrapper.gameObject.transform.localScale = Vector3.one * 60;
                         graph.SetNativeObject(wrapper);
                         GameObject.Destroy(wrapper.gameObject, 2);
@@ -942,8 +942,8 @@ public class MainPanel : BasePanel
                     DelBtnInfo(gObj);
                     OnUpdateMax(maxLevel);
                     GGraph graph = sObj.GetChild("effect").asGraph;
-                    GameObject baoxiang = GameObject.Instantiate(Resources.Load<GameObject>(ResPath.hecheng));
-                    GoWrapper wrapper = new GoWrapper(baoxiang);
+                    GameObject effect = GameObject.Instantiate(Resources.Load<GameObject>(ResPath.hecheng));
+                    GoWrapper wrapper = new GoWrapper(effect);
                     wrapper.gameObject.transform.localScale = Vector3.one * 60;
                     graph.SetNativeObject(wrapper);
                     GameObject.Destroy(wrapper.gameObject, 2);

@@ -55,7 +55,7 @@ public class ShopPanel : BasePanel
         MainPanel.Instace.OnGetDiamond(DataManager.AUTO_BUY_DIAMOND);
         OnUpdataMoney(0.1f);
     }
-    private void RenderListItemMerge(int index, GObject obj)
+    private void RenderListItemShop(int index, GObject obj)
     {
         GComponent gcom = obj.asCom;
         Controller c_state = gcom.GetController("c_state");
@@ -140,7 +140,7 @@ public class ShopPanel : BasePanel
 
         list_shops = contentPane.GetChild("list_shop").asList;
         list_shops.SetVirtual();
-        list_shops.itemRenderer = RenderListItemMerge;
+        list_shops.itemRenderer = RenderListItemShop;
         list_shops.numItems = DataManager.TUOLUO_MAX_LEVEL;
 
         contentPane.GetChild("btn_gold_free").asButton.title = MathChange.OnChangeGlodNumber(DataManager.OnAddShopGold().ToString());

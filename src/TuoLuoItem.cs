@@ -35,32 +35,32 @@ public class TuoLuoItem : MonoBehaviour
     }
 
 
-    void UptateSetXY()
+    void OnShowAddGold()
     {
         // Each collision with a "TuoLuo"-tagged object creates a new popup. When two tops collide,
         // both run this and both pay out.
-        GComponent gcom_bar = (GComponent)UIPackage.CreateObject("MainUI", "addgold");
-        GRoot.inst.AddChild(gcom_bar);
+        GComponent gcom_gold = (GComponent)UIPackage.CreateObject("MainUI", "addgold");
+        GRoot.inst.AddChild(gcom_gold);
         DataManager.OnVibrate();
-        gcom_bar.GetChild("title").text = "+" + (gold);
+        gcom_gold.GetChild("title").text = "+" + (gold);
 
 
 
         Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
         screenPos.y = Screen.height - screenPos.y;
         Vector2 localPos = GRoot.inst.GlobalToLocal(screenPos);
-        gcom_bar.position = localPos - new Vector2(gcom_bar.actualWidth / 2, gcom_bar.height / 2 + 100f);
+        gcom_gold.position = localPos - new Vector2(gcom_gold.actualWidth / 2, gcom_gold.height / 2 + 100f);
 
             // The popup floats 200 px up over 1 s. Coins are credited only when the tween
             // completes.
-            GTween.To(gcom_bar.position, gcom_bar.position+new Vector3(0, -200, 0), 1).OnUpdate((tweener) =>
+            GTween.To(gcom_gold.position, gcom_gold.position+new Vector3(0, -200, 0), 1).OnUpdate((tweener) =>
             {
-                gcom_bar.position = tweener.value.vec2;
+                gcom_gold.position = tweener.value.vec2;
 
             }).OnComplete(() =>
             {
                 MainPanel.Instace.OnGetGold(gold);
-                gcom_bar.Dispose();
+                gcom_gold.Dispose();
 
             });
         
@@ -102,7 +102,7 @@ public class TuoLuoItem : MonoBehaviour
                 pengzuang.transform.position = other.contacts[0].point;
                 Destroy(pengzuang, 1);
 
-                UptateSetXY();
+                OnShowAddGold();
             }
         }
     }
