@@ -93,7 +93,7 @@ public class ShopPanel : BasePanel
         btn_buy.GetController("c_button").selectedIndex = c_state.selectedIndex;
         btn_buy.onClick.Set(() =>
         {
-            if (MainPanel.Instace.isCheckPos() > 0)
+            if (MainPanel.Instace.isCheckPos() >= 0)
             {
                 //是否免费
                 if (c_state.selectedIndex == 0)

@@ -94,7 +94,7 @@ public class JobTests
     public void ShopRowsFollowTheMergeMaxAndSell()
     {
         var g = Game.Play("wait 1; click btn_shop; wait 1; screen; click list_shop/5/btn_buy; click list_shop/4/btn_buy; click btn_gold_free; click btn_diamond_free; wait 0.5; screen",
-            "{\"Data_Tl_Merge_Max\":9,\"Data_Totol_Diamond\":100}");
+            "{\"Data_Tl_Merge_Max\":9,\"Data_Totol_Diamond\":100,\"Data_TL_0\":\"0#0\"}");
         var rows = g.Screen.Split("MainUI (0,0")[1];
         Assert.Contains("c_state=1", rows.Line("list_shop/3"));
         Assert.Contains("c_state=0", rows.Line("list_shop/4"));
@@ -102,8 +102,8 @@ public class JobTests
         Assert.Contains("c_state=3", rows.Line("list_shop/6"));
         Assert.Contains("icon=ui://Res_Common/null", rows.Line("list_shop/20/icon"));
         Assert.Contains("title=2.3k", rows.Line("btn_gold_free"));
-        Assert.Contains("title=6", g.Screen.Line("Data_TL_1"));
-        Assert.Matches("title=[234]", g.Screen.Line("Data_TL_2"));
+        Assert.Contains("title=6", g.Screen.Line("Data_TL_0"));
+        Assert.Matches("title=[234]", g.Screen.Line("Data_TL_1"));
         Assert.Contains("title=80", g.Screen.Line("ShopUI/Main/btn_diamond"));
         Assert.Contains("title=2.5k", g.Screen.Line("ShopUI/Main/btn_gold"));
     }
